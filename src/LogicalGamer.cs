@@ -7,7 +7,7 @@ namespace Zap
     /// </summary>
     public enum LogicalGamerIndex
     {
-        PlayerOne = 0,
+        One = 0,
         PlayerTwo = 1,
         PlayerThree = 2,
         PlayerFour = 3

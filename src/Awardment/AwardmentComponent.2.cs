@@ -10,7 +10,7 @@ using System.Linq;
 namespace Awardment
 {
     #region Awardment Component
-    public class AwardmentComponent : DrawableGameComponent
+    public partial class AwardmentComponent : DrawableGameComponent
     {
         /// <summary>
         /// Milliseconds the award at the head of the queue has been on screen. Reset to 0 each time
@@ -63,6 +63,11 @@ namespace Awardment
             //Rectangle boundary stating the location for where to display the awardment.
             this.duration = duration;
             //initializing the duration.
+            this.rect = rect;
+            // In milliseconds, because Update subtracts ElapsedGameTime.TotalMilliseconds.
+            dismissTime = duration;
+            awardmentsToDisplay = new List<Awardment>();
+            shadowRect = new Rectangle(rect.X + 8, rect.Y + 8, rect.Width, rect.Height);
         }
 
         public override void Initialize()
@@ -87,6 +92,8 @@ namespace Awardment
 
             sound = content.Load<SoundEffect>("Awadment\\Sound");
             //loading the sound for awardment.
+
+            gradientTexture = Game.Content.Load<Texture2D>("gradient");
             base.LoadContent();
         }
 
@@ -96,6 +103,27 @@ namespace Awardment
         /// </summary>
         public override void Update(GameTime gameTime)
         {
+            // A positive time means the head of the queue is showing, so the queue cannot be empty
+            // here.
+            if (time > 0)
+            {
+                text = "Congratulations! You've earned the " + awardmentsToDisplay[0].Title + " award!";
+                time -= (float)gameTime.ElapsedGameTime.TotalMilliseconds;
+            }
+            else if (awardmentsToDisplay.Count > 0)
+            {
+                // When time runs out, the head is dropped and a save is raised. An award added
+                // without display while nothing was showing is removed here without ever being
+                // shown.
+                awardmentsToDisplay.RemoveAt(0);
+                NotifyChange();
+                if (awardmentsToDisplay.Count > 0)
+                {
+                    text = "Congratulations! You've earned the " + awardmentsToDisplay[0].Title + " award!";
+                    time = dismissTime;
+                }
+            }
+
             if (awardmentToAwardList.Count > 0)
             {
                 if (playSound)

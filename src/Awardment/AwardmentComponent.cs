@@ -6,11 +6,11 @@ using Microsoft.Xna.Framework.Graphics;
 namespace Awardment
 {
     /// <summary>
-    /// Queues earned awards and shows the head of the queue as a banner for dismissTime
-    /// milliseconds. The banner is drawn through Draw(SpriteBatch, SpriteFont), not by the
-    /// component's own Draw.
+    /// This part queues awards given through AddAwardment and shows the head of that queue as a
+    /// text banner for dismissTime milliseconds. That banner is drawn through Draw(SpriteBatch,
+    /// SpriteFont), not by the component's own Draw.
     /// </summary>
-    public class AwardmentComponent : Microsoft.Xna.Framework.DrawableGameComponent
+    public partial class AwardmentComponent : Microsoft.Xna.Framework.DrawableGameComponent
     {
         Rectangle rect;
         Rectangle shadowRect;
@@ -19,54 +19,6 @@ namespace Awardment
         List<Awardment> awardmentsToDisplay;
         Texture2D gradientTexture;
         string text = "";
-        public event EventHandler SaveEvent;
-
-        public AwardmentComponent(Game game, Rectangle rect, float time)
-            : base(game)
-        {
-            this.rect = rect;
-            // In milliseconds, because Update subtracts ElapsedGameTime.TotalMilliseconds.
-            dismissTime = time;
-            awardmentsToDisplay = new List<Awardment>();
-            shadowRect = new Rectangle(rect.X + 8, rect.Y + 8, rect.Width, rect.Height);
-        }
-
-        /// <summary>
-        /// Allows the game component to perform any initialization it needs to before starting
-        /// to run.  This is where it can query for any required services and load content.
-        /// </summary>
-        public override void Initialize()
-        {
-            base.Initialize();
-        }
-
-        /// <summary>
-        /// Allows the game component to update itself.
-        /// </summary>
-        /// <param name="gameTime">Provides a snapshot of timing values.</param>
-        public override void Update(GameTime gameTime)
-        {
-            // A positive time means the head of the queue is showing, so the queue cannot be empty
-            // here.
-            if (time > 0)
-            {
-                text = "Congratulations! You've earned the " + awardmentsToDisplay[0].Title + " award!";
-                time -= (float)gameTime.ElapsedGameTime.TotalMilliseconds;
-            }
-            else if (awardmentsToDisplay.Count > 0)
-            {
-                // When time runs out, the head is dropped and a save is raised. An award added
-                // without display while nothing was showing is removed here without ever being
-                // shown.
-                awardmentsToDisplay.RemoveAt(0);
-                NotifyChange();
-                if (awardmentsToDisplay.Count > 0)
-                {
-                    text = "Congratulations! You've earned the " + awardmentsToDisplay[0].Title + " award!";
-                    time = dismissTime;
-                }
-            }
-        }
 
         public void AddAwardment(Awardment awardment, bool displayAwardment)
         {
@@ -93,21 +45,6 @@ namespace Awardment
         {
             if (SaveEvent != null)
                 SaveEvent(this, new EventArgs());
-        }
-
-        /// <summary>
-        /// Allows the game component to draw itself.
-        /// </summary>
-        /// <param name="gameTime">Provides a snapshot of timing values.</param>
-        public override void Draw(GameTime gameTime)
-        {
-            base.Draw(gameTime);
-        }
-
-        protected override void LoadContent()
-        {
-            gradientTexture = Game.Content.Load<Texture2D>("gradient");
-            base.LoadContent();
         }
 
         public void Draw(SpriteBatch spriteBatch, SpriteFont spriteFont)
