@@ -46,7 +46,7 @@ namespace Zap.Tests
 
             Send(Keys.Escape);
             FramesUntil(() => TopScreen is MainMenuScreen);
-            Choose(0);
+            Choose(HowToPlay);
             Assert.Equal("How_To_Play_1", Get<string>(TopScreen, "textureName"));
             Send(Keys.Space);
             Assert.Equal("How_To_Play_2", Get<string>(TopScreen, "textureName"));
