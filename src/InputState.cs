@@ -1,4 +1,4 @@
-using System;
+using System.Linq;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
 
@@ -63,17 +63,21 @@ namespace Zap
         }
 
         /// <summary>
-        /// A null controlling player takes a press from any index and reports the one that
-        /// pressed; otherwise only that player's press counts.
+        /// True when one of the keys or buttons went down this frame. A null controlling player
+        /// takes a press from any index and reports the one that pressed; otherwise only that
+        /// player's press counts.
         /// </summary>
-        bool IsNewPress(PlayerIndex? controllingPlayer, out PlayerIndex playerIndex, Func<int, bool> isNewPress)
+        bool IsNewPress(PlayerIndex? controllingPlayer, out PlayerIndex playerIndex, Keys[] keys, Buttons[] buttons)
         {
             for (PlayerIndex p = PlayerIndex.One; p <= PlayerIndex.Four; p++)
             {
                 if (controllingPlayer.HasValue && controllingPlayer.Value != p)
                     continue;
 
-                if (isNewPress((int)p))
+                int i = (int)p;
+
+                if (keys.Any(key => CurrentKeyboardStates[i].IsKeyDown(key) && LastKeyboardStates[i].IsKeyUp(key)) ||
+                    buttons.Any(button => CurrentGamePadStates[i].IsButtonDown(button) && LastGamePadStates[i].IsButtonUp(button)))
                 {
                     playerIndex = p;
                     return true;
@@ -84,27 +88,13 @@ namespace Zap
             return false;
         }
 
-        bool IsNewKeyPress(Keys key, PlayerIndex? controllingPlayer, out PlayerIndex playerIndex)
-        {
-            return IsNewPress(controllingPlayer, out playerIndex,
-                              i => CurrentKeyboardStates[i].IsKeyDown(key) && LastKeyboardStates[i].IsKeyUp(key));
-        }
-
-        bool IsNewButtonPress(Buttons button, PlayerIndex? controllingPlayer, out PlayerIndex playerIndex)
-        {
-            return IsNewPress(controllingPlayer, out playerIndex,
-                              i => CurrentGamePadStates[i].IsButtonDown(button) && LastGamePadStates[i].IsButtonUp(button));
-        }
-
         /// <summary>
         /// Space, Enter, A or Start.
         /// </summary>
         public bool IsMenuSelect(PlayerIndex? controllingPlayer, out PlayerIndex playerIndex)
         {
-            return IsNewKeyPress(Keys.Space, controllingPlayer, out playerIndex) ||
-                   IsNewKeyPress(Keys.Enter, controllingPlayer, out playerIndex) ||
-                   IsNewButtonPress(Buttons.A, controllingPlayer, out playerIndex) ||
-                   IsNewButtonPress(Buttons.Start, controllingPlayer, out playerIndex);
+            return IsNewPress(controllingPlayer, out playerIndex,
+                              new[] { Keys.Space, Keys.Enter }, new[] { Buttons.A, Buttons.Start });
         }
 
         /// <summary>
@@ -112,9 +102,8 @@ namespace Zap
         /// </summary>
         public bool IsMenuCancel(PlayerIndex? controllingPlayer, out PlayerIndex playerIndex)
         {
-            return IsNewKeyPress(Keys.Escape, controllingPlayer, out playerIndex) ||
-                   IsNewButtonPress(Buttons.B, controllingPlayer, out playerIndex) ||
-                   IsNewButtonPress(Buttons.Back, controllingPlayer, out playerIndex);
+            return IsNewPress(controllingPlayer, out playerIndex,
+                              new[] { Keys.Escape }, new[] { Buttons.B, Buttons.Back });
         }
 
         /// <summary>
@@ -124,9 +113,8 @@ namespace Zap
         {
             PlayerIndex playerIndex;
 
-            return IsNewKeyPress(Keys.Up, controllingPlayer, out playerIndex) ||
-                   IsNewButtonPress(Buttons.DPadUp, controllingPlayer, out playerIndex) ||
-                   IsNewButtonPress(Buttons.LeftThumbstickUp, controllingPlayer, out playerIndex);
+            return IsNewPress(controllingPlayer, out playerIndex,
+                              new[] { Keys.Up }, new[] { Buttons.DPadUp, Buttons.LeftThumbstickUp });
         }
 
         /// <summary>
@@ -136,9 +124,8 @@ namespace Zap
         {
             PlayerIndex playerIndex;
 
-            return IsNewKeyPress(Keys.Down, controllingPlayer, out playerIndex) ||
-                   IsNewButtonPress(Buttons.DPadDown, controllingPlayer, out playerIndex) ||
-                   IsNewButtonPress(Buttons.LeftThumbstickDown, controllingPlayer, out playerIndex);
+            return IsNewPress(controllingPlayer, out playerIndex,
+                              new[] { Keys.Down }, new[] { Buttons.DPadDown, Buttons.LeftThumbstickDown });
         }
 
         /// <summary>
@@ -148,9 +135,8 @@ namespace Zap
         {
             PlayerIndex playerIndex;
 
-            return IsNewKeyPress(Keys.Escape, controllingPlayer, out playerIndex) ||
-                   IsNewButtonPress(Buttons.Back, controllingPlayer, out playerIndex) ||
-                   IsNewButtonPress(Buttons.Start, controllingPlayer, out playerIndex);
+            return IsNewPress(controllingPlayer, out playerIndex,
+                              new[] { Keys.Escape }, new[] { Buttons.Back, Buttons.Start });
         }
 
         #endregion

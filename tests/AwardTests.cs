@@ -48,8 +48,7 @@ namespace Zap.Tests
         public void AnAwardEarnedInPlayShowsItsBannerIsSavedWhenShownAndLoadedBackAfterPressStart()
         {
             Guide.IsTrialMode = false;
-            GameMode mode = Play(Mode.One, Difficulty.Beginner);
-            PastCountdown(mode);
+            GameMode mode = PlayOnAnEmptyBoard(Mode.One);
             Chain(mode, 10);
             Assert.Same(List[ChainOf10], Assert.Single(Queue));
             Assert.True(Awards.NeedsSaving);
@@ -74,8 +73,7 @@ namespace Zap.Tests
         [Fact]
         public void NoAwardInTheTrialOrWithNobodySignedInAndAnAwardIsQueuedOnce()
         {
-            GameMode mode = Play(Mode.One, Difficulty.Beginner);
-            PastCountdown(mode);
+            GameMode mode = PlayOnAnEmptyBoard(Mode.One);
             Chain(mode, 10);
             Assert.False(List[ChainOf10].Awarded);
 
@@ -97,9 +95,8 @@ namespace Zap.Tests
         /// </summary>
         static void Chain(GameMode mode, int gems)
         {
-            GameBoard board = Board(mode);
-            board.Reset();
-            Column(board, 5, Enumerable.Repeat(GemType.Red, gems).ToArray());
+            Board(mode).Reset();
+            Column(Board(mode), 5, Enumerable.Repeat(GemType.Red, gems).ToArray());
             Zap(mode);
             Zap(mode);
         }

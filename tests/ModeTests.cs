@@ -49,10 +49,8 @@ namespace Zap.Tests
         [Fact]
         public void ChainsScoreNTimesNLessOneAndTheTargetGivesALevelUpWithBonusAndOverkill()
         {
-            GameMode mode = Play(Mode.One, Difficulty.Beginner);
-            PastCountdown(mode);
+            GameMode mode = PlayOnAnEmptyBoard(Mode.One);
             GameBoard board = Board(mode);
-            board.Reset();
             Column(board, 5, GemType.Red, GemType.Red, GemType.Red);
             Column(board, 8, Enumerable.Repeat(GemType.Blue, 15).ToArray());
 
@@ -81,10 +79,8 @@ namespace Zap.Tests
         [Fact]
         public void MovingWrapsAroundTheBoardAndAGemInTheBottomRowBlocksIt()
         {
-            GameMode mode = Play(Mode.One, Difficulty.Beginner);
-            PastCountdown(mode);
+            GameMode mode = PlayOnAnEmptyBoard(Mode.One);
             GameBoard board = Board(mode);
-            board.Reset();
             for (int i = 0; i < 6; i++)
                 Press(mode, Keys.Left);
             Assert.Equal(10, Get<int>(mode, "playerX"));
@@ -99,10 +95,8 @@ namespace Zap.Tests
         [Fact]
         public void ZapTakesTheLowestGemAndSwapsAHeldGemOfAnotherColour()
         {
-            GameMode mode = Play(Mode.One, Difficulty.Beginner);
-            PastCountdown(mode);
+            GameMode mode = PlayOnAnEmptyBoard(Mode.One);
             GameBoard board = Board(mode);
-            board.Reset();
             Column(board, 5, GemType.Green, GemType.Blue);
 
             Zap(mode);
@@ -123,10 +117,8 @@ namespace Zap.Tests
         [Fact]
         public void ABombClearsEveryGemOfTheTargetColourAndATimeGemStopsTheDropsForTenSeconds()
         {
-            GameMode mode = Play(Mode.One, Difficulty.Beginner);
-            PastCountdown(mode);
+            GameMode mode = PlayOnAnEmptyBoard(Mode.One);
             GameBoard board = Board(mode);
-            board.Reset();
             Column(board, 5, GemType.Green, GemType.Blue, GemType.Bomb);
             Column(board, 0, GemType.Blue);
             Column(board, 9, GemType.Blue);
@@ -158,17 +150,14 @@ namespace Zap.Tests
         [Fact]
         public void AtGameOverTheScoreTakesItsPlaceAboveAnEqualScoreAndTheRestMoveDown()
         {
-            GameMode mode = Play(Mode.One, Difficulty.Beginner);
-            PastCountdown(mode);
+            GameMode mode = PlayOnAnEmptyBoard(Mode.One);
             int[] scores = Get<int[]>(mode, "highScores");
             string[] names = Get<string[]>(mode, "highScoresNames");
             new[] { 500, 400, 300, 200, 100 }.CopyTo(scores, 0);
             new[] { "A", "B", "C", "D", "E" }.CopyTo(names, 0);
             Set(mode, "score", 300);
 
-            GameBoard board = Board(mode);
-            board.Reset();
-            Column(board, 5, Enumerable.Repeat(GemType.Red, Bottom).ToArray());
+            Column(Board(mode), 5, Enumerable.Repeat(GemType.Red, Bottom).ToArray());
             UntilGameOver(mode);
 
             Assert.Equal(new[] { 500, 400, 300, 300, 200, 100, 0 }, scores.Take(7));
@@ -180,11 +169,9 @@ namespace Zap.Tests
         public void SurvivalKeepsTheBoardAtLevelUpAndDropsFaster()
         {
             Guide.IsTrialMode = false;
-            GameMode mode = Play(Mode.Two, Difficulty.Beginner);
+            GameMode mode = PlayOnAnEmptyBoard(Mode.Two);
             Assert.IsType<SurvivalMode>(mode);
-            PastCountdown(mode);
             GameBoard board = Board(mode);
-            board.Reset();
             Column(board, 5, Enumerable.Repeat(GemType.Red, 15).ToArray());
             Column(board, 0, GemType.Green);
             float dropTime = Get<float>(mode, "dropTime");
@@ -216,10 +203,8 @@ namespace Zap.Tests
         public void TimeAttackAddsTimeForBigClearsGivesATimeBonusAndEndsWhenTimeIsUp()
         {
             Guide.IsTrialMode = false;
-            GameMode mode = Play(Mode.Three, Difficulty.Beginner);
-            PastCountdown(mode);
+            GameMode mode = PlayOnAnEmptyBoard(Mode.Three);
             GameBoard board = Board(mode);
-            board.Reset();
             Column(board, 5, Enumerable.Repeat(GemType.Red, 5).ToArray());
 
             float before = Get<float>(mode, "timeLeft");

@@ -54,7 +54,7 @@ namespace Zap.Tests
             Send(Keys.Escape);
             FramesUntil(() => TopScreen is MainMenuScreen && TopScreen.IsActive, 60);
 
-            GameMode mode = Play(Mode.One, Difficulty.Beginner, false);
+            GameMode mode = PlayOnAnEmptyBoard(Mode.One, false);
             Score6AndEnd(mode);
             Step(mode, 600);
             Send(Keys.Space);
@@ -94,7 +94,7 @@ namespace Zap.Tests
                     writer.Write("0.3\n0.4\n");
             });
 
-            GameMode mode = Play(Mode.One, Difficulty.Beginner);
+            GameMode mode = PlayOnAnEmptyBoard(Mode.One);
             Assert.Equal(1f, SoundEffect.MasterVolume);
             Assert.Equal("PLAYER\n0", Get<string[]>(mode, "highScoresAndNames")[0]);
             Score6AndEnd(mode);
@@ -146,9 +146,7 @@ namespace Zap.Tests
         /// </summary>
         static void Score6AndEnd(GameMode mode)
         {
-            PastCountdown(mode);
             GameBoard board = Board(mode);
-            board.Reset();
             Column(board, 5, GemType.Red, GemType.Red, GemType.Red);
             Zap(mode);
             Zap(mode);
