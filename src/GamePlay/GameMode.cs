@@ -713,7 +713,7 @@ namespace Zap.GamePlay
             tempRect = bestChainTextBox.Rect;
             tempRect.Y += tempRect.Height + 10;
 
-            bestLevelTextBox = new Textbox(boxTexture, "HIGHEST LEVEl\n" + statBestLevel, tempRect, Color.Yellow, gameFont);
+            bestLevelTextBox = new Textbox(boxTexture, "HIGHEST LEVEL\n" + statBestLevel, tempRect, Color.Yellow, gameFont);
 
             #region Bonus TextBox
 
