@@ -62,10 +62,7 @@ namespace Zap
                 ScreenManager.RemoveScreen(this);
 
                 foreach (GameScreen screen in screensToLoad)
-                {
-                    if (screen != null)
-                        ScreenManager.AddScreen(screen, ControllingPlayer);
-                }
+                    ScreenManager.AddScreen(screen, ControllingPlayer);
 
                 // A long load would otherwise count as one long frame.
                 ScreenManager.Game.ResetElapsedTime();
