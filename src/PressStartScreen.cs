@@ -16,8 +16,9 @@ namespace Zap
     class PressStartScreen : MenuScreen
     {
 
-        IAsyncSaveDevice sharedSaveDevice;
-        IAsyncSaveDevice playerSaveDevice;
+        // Kept across start screens, so that a new start can drop the devices of the one before.
+        static IAsyncSaveDevice sharedSaveDevice;
+        static IAsyncSaveDevice playerSaveDevice;
 
         PlayerIndex playerIndex;
         Texture2D texture;
@@ -91,6 +92,8 @@ namespace Zap
 
         private void PromptMe()
         {
+            ScreenManager.Game.Components.Remove(playerSaveDevice as IGameComponent);
+            ScreenManager.Game.Components.Remove(sharedSaveDevice as IGameComponent);
             // With no profile signed in on that index, the player device is skipped and only the
             // shared device is requested.
             SignedInGamer inGamer = Gamer.SignedInGamers[playerIndex];
@@ -105,12 +108,16 @@ namespace Zap
                 newDevice.DeviceDisconnected += (s, e) => e.Response = SaveDeviceEventResponse.Force;
                 newDevice.PromptForDevice();
                 // Subscribed after PromptForDevice, so this relies on the selection finishing on a
-                // later component update rather than inside that call.
-                newDevice.DeviceSelected += (s, e) =>
+                // later component update rather than inside that call. It runs once: a forced
+                // re-prompt after a disconnect selects the device again.
+                EventHandler playerSelected = null;
+                playerSelected = (s, e) =>
                 {
+                    newDevice.DeviceSelected -= playerSelected;
                     Global.PlayerSaveDevice = (SaveDevice)s;
                     FindShared();
                 };
+                newDevice.DeviceSelected += playerSelected;
             }
             else
             {
@@ -128,8 +135,11 @@ namespace Zap
             newShared.DeviceDisconnected += (s, e) => e.Response = SaveDeviceEventResponse.Force;
 
             newShared.PromptForDevice();
-            newShared.DeviceSelected += (s, e) =>
+            // Runs once, like the player device's handler.
+            EventHandler sharedSelected = null;
+            sharedSelected = (s, e) =>
             {
+                newShared.DeviceSelected -= sharedSelected;
                 Global.SharedSaveDevice = (SaveDevice)s;
                 SoundPlayer.sfxOn = true;
                 SoundPlayer.musicOn = true;
@@ -138,6 +148,7 @@ namespace Zap
                 ScreenManager.InGame = true;
                 LoadingScreen.Load(ScreenManager, false, LogicalGamer.GetPlayerIndex(LogicalGamerIndex.One), new MenuBackgroundScreen(), new MainMenuScreen());
             };
+            newShared.DeviceSelected += sharedSelected;
         }
         public override void Draw(GameTime gameTime)
         {

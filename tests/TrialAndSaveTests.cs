@@ -131,12 +131,22 @@ namespace Zap.Tests
         public void PlayerOneSigningOutOrInDuringPlayReturnsToPressStart()
         {
             Play(Mode.One, Difficulty.Beginner);
+            // A forced re-prompt, as after a disconnect, selects the same devices again: play goes on.
+            GameScreen play = TopScreen;
+            foreach (SaveDevice device in Game.Components.OfType<SaveDevice>())
+                device.PromptForDevice();
+            Frames(3);
+            Assert.Same(play, TopScreen);
+            Assert.Equal(2, Game.Components.OfType<SaveDevice>().Count());
+
             SignedInGamer.SignOut(PlayerIndex.One);
             Assert.Equal(new[] { "BackgroundScreen", "PressStartScreen" }, Names());
 
-            // Started with nobody signed in: signing in during play starts over too.
+            // Started with nobody signed in: the earlier start's devices are gone, and signing in
+            // during play starts over too.
             Play(Mode.One, Difficulty.Beginner);
             Assert.Null(Screens.SignedInGamer);
+            Assert.Same(Global.SharedSaveDevice, Assert.Single(Game.Components.OfType<SaveDevice>()));
             SignedInGamer.SignIn(PlayerIndex.One);
             Assert.Equal(new[] { "BackgroundScreen", "PressStartScreen" }, Names());
         }
