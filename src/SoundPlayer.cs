@@ -234,10 +234,10 @@ namespace Zap
                     CheckIfPlaying = false;
                 }
             }
-            else if (MediaPlayer.GameHasControl == false)
+            else if (MediaPlayer.GameHasControl == false && musicOn)
             {
                 // While the user's own music has control, the flag is held so the game's song
-                // resumes once control returns and playback stops.
+                // resumes once control returns and playback stops, unless music is switched off.
                 CheckIfPlaying = true;
             }
           
