@@ -1087,7 +1087,7 @@ namespace Zap.GamePlay
         protected virtual void LevelFinished()
         {
             levelTextBox.Flash = true;
-            bool first = false;
+            bool first = true;
             //Remove all the gems
             for (int x = 0; x < gameBoard.ArraySizeX; x++)
             {

@@ -76,9 +76,9 @@ namespace Zap.GamePlay
                 if (panic)
                 {
                     panicTimer += gameTime.ElapsedGameTime.Milliseconds;
-                    // A panic sound plays once per 1000 ms. panicInterval drops by 50 each time,
-                    // down to a floor of 50, but this method never reads it for timing.
-                    if (panicTimer >= 1000)
+                    // A panic sound plays once per panicInterval, which starts at 1000 ms and
+                    // drops by 50 each time, down to a floor of 50.
+                    if (panicTimer >= panicInterval)
                     {
                         panicTimer = 0;
                         SoundPlayer.PlayPanic();
@@ -92,9 +92,8 @@ namespace Zap.GamePlay
                 {
                     // The countdown loses whole milliseconds from each frame's elapsed time.
                     timeLeft -= (int)gameTime.ElapsedGameTime.Milliseconds;
-                    // The "#" format prints nothing for values that round to 0, so the display can
-                    // read "Time\n" with no digits near zero.
-                    timeTextBox.Text = "Time\n" + (timeLeft / 1000).ToString("#");
+                    // Whole seconds, rounded; under half a second reads 0.
+                    timeTextBox.Text = "Time\n" + (timeLeft / 1000).ToString("0");
 
                     timeTextBox.FlashColour = Color.Red;
                     timeTextBox.Flash = false;
@@ -215,7 +214,7 @@ namespace Zap.GamePlay
             bounsTextBox.Text = "Level up" + "\n" +
                                 "Level Bonus: " + ((level * 100).ToString()) + "\n" +
                                 "Overkill Bonus: " + (overKill.ToString()) + "\n" +
-                                "Time Bonus: " + (timeBonus.ToString("#"));
+                                "Time Bonus: " + (timeBonus.ToString("0"));
 
             // timeLeft goes back to the starting time here, and LevelUp then subtracts the
             // per-level cut from it.

@@ -185,6 +185,10 @@ namespace Zap.UI
                 string[] lines = text.Split('\n');
                 float width = font.MeasureString(text).X, height = font.MeasureString(text).Y / 2;
                 int x1 = (int)vTextPos.X, y1 = (int)vTextPos.Y;
+                // The flash timer advances once a frame, however many lines the text has, so a
+                // swap can only come at the first line.
+                if (flash)
+                    flashTimeCounter += gameTime.ElapsedGameTime.Milliseconds;
                 foreach (string line in lines)
                 {
                     // x1 is reset for every line so each line is aligned on its own. Example:
@@ -202,10 +206,6 @@ namespace Zap.UI
 
                     if (flash)
                     {
-                        // The timer advances once per line, so a three-line text counts each
-                        // frame's milliseconds three times. A swap can also happen partway through
-                        // the loop, leaving earlier lines in the other colour for that frame.
-                        flashTimeCounter += gameTime.ElapsedGameTime.Milliseconds;
                         if (flashTimeCounter >= flashTimeIntervals)
                         {
                             // Elapsed time is only added when a swap happens, so a run ends on the
@@ -276,6 +276,9 @@ namespace Zap.UI
                 int x1 = (int)vTextPos.X, y1 = (int)vTextPos.Y;
 
                 y1 = rect.Center.Y -(int)font.MeasureString(text).Y/2;
+                // Once a frame, as in Draw.
+                if (flash)
+                    flashTimeCounter += gameTime.ElapsedGameTime.Milliseconds;
                 foreach (string line in lines)
                 {
                     x1 = rect.X;
@@ -290,7 +293,6 @@ namespace Zap.UI
 
                     if (flash)
                     {
-                        flashTimeCounter += gameTime.ElapsedGameTime.Milliseconds;
                         if (flashTimeCounter >= flashTimeIntervals)
                         {
                             flashTimeElapsed += flashTimeCounter;
