@@ -65,7 +65,7 @@ namespace Zap.Tests
             Zap(mode);
             // 15 gems: 210 points, 16 past the target of 200, worth 160 overkill.
             Assert.Equal(216, Get<int>(mode, "score"));
-            Assert.Equal("Level up\nLevel Bonus: 100\nOverkill Bonus: 160", Get<Textbox>(mode, "bounsTextBox").Text);
+            Assert.Equal("Level up\nLevel Bonus: 100\nOverkill Bonus: 160", Get<Textbox>(mode, "bonusTextBox").Text);
             Assert.Equal(0, Gems(board));
 
             for (int i = 0; i < 4; i++)
@@ -220,7 +220,7 @@ namespace Zap.Tests
             Column(board, 5, Enumerable.Repeat(GemType.Blue, 15).ToArray());
             Zap(mode);
             Zap(mode);
-            Assert.EndsWith("Time Bonus: 400", Get<Textbox>(mode, "bounsTextBox").Text);
+            Assert.EndsWith("Time Bonus: 400", Get<Textbox>(mode, "bonusTextBox").Text);
             for (int i = 0; i < 4; i++)
                 Step(mode, 900);
             // 20 + 210 points, 30 past the target: 300 overkill.

@@ -16,7 +16,7 @@ namespace Awardment
         /// Milliseconds the award at the head of the queue has been on screen. Reset to 0 each time
         /// that award is removed.
         /// </summary>
-        protected float elaspedTime;
+        protected float elapsedTime;
         //Time for which the awardment will be displayed
         protected Texture2D backGround;
         //Background of the awardment
@@ -140,16 +140,16 @@ namespace Awardment
                     //playing the sound
                 }
 
-                elaspedTime += gameTime.ElapsedGameTime.Milliseconds;
+                elapsedTime += gameTime.ElapsedGameTime.Milliseconds;
                 //keeping track of the elapsed time
 
-                if (elaspedTime >= duration)
+                if (elapsedTime >= duration)
                 {
                     playSound = true;
                     // Drops the award just shown. The next one, if any, starts from zero time with
                     // its sound re-armed.
                     awardmentToAwardList.RemoveAt(0);
-                    elaspedTime = 0;
+                    elapsedTime = 0;
                     // Raised only when the queue becomes empty, so several awards earned together
                     // lead to one save.
                     if (awardmentToAwardList.Count <= 0)

@@ -36,7 +36,7 @@ namespace Zap.GamePlay
 
         
         // Protected members
-        protected GraphicsDevice devive;
+        protected GraphicsDevice device;
         /// <summary>
         /// The one-argument constructor keeps these defaults, giving a 10 by 18 board.
         /// </summary>
@@ -76,22 +76,22 @@ namespace Zap.GamePlay
         /// <summary>
         /// Class constructor.
         /// </summary>
-        public GameBoard(GraphicsDevice devive)
+        public GameBoard(GraphicsDevice device)
         {
             // Every cell starts null, so the board is empty.
             boardArray = new Gem[arraySizeX, arraySizeY];
-            this.devive = devive;
+            this.device = device;
         }
 
         /// <summary>
         /// Class constructor.
         /// </summary>
-        public GameBoard(GraphicsDevice devive, int sizeX, int sizeY)
+        public GameBoard(GraphicsDevice device, int sizeX, int sizeY)
         {
             arraySizeX = sizeX;
             arraySizeY = sizeY;
             boardArray = new Gem[sizeX, sizeY];
-            this.devive = devive;
+            this.device = device;
         }
 
         /// <summary>
@@ -193,7 +193,7 @@ namespace Zap.GamePlay
 
             // Sized from the red gem alone, assuming every gem texture has the same size. With
             // 32x32 gems on a 10x18 board this gives 320x576. Must follow the texture loads.
-            renderTarget = new RenderTarget2D(devive, arraySizeX * redGem.Width, arraySizeY * redGem.Height);
+            renderTarget = new RenderTarget2D(device, arraySizeX * redGem.Width, arraySizeY * redGem.Height);
         }
 
         /// <summary>

@@ -65,7 +65,7 @@ namespace Zap.GamePlay
         protected GameBoard gameBoard;
 
         //Graphics device
-        protected GraphicsDevice devive;
+        protected GraphicsDevice device;
 
         #region PlayerStats
 
@@ -133,7 +133,7 @@ namespace Zap.GamePlay
         protected int overKill;
 
         //The score at the start of the current level
-        protected int staringScore;
+        protected int startingScore;
 
         //Next level bonus
         protected int nextLevel;
@@ -188,7 +188,7 @@ namespace Zap.GamePlay
 
         //level up
         protected float LevelUpTimer;
-        protected Textbox bounsTextBox;
+        protected Textbox bonusTextBox;
 
         //GameOver
         protected Textbox gameOverTextBox;
@@ -273,16 +273,16 @@ namespace Zap.GamePlay
         {
         }
 
-        public GameMode(GraphicsDevice devive, Difficulty difficulty, GameScreen screen)
+        public GameMode(GraphicsDevice device, Difficulty difficulty, GameScreen screen)
         {
-            this.devive = devive;
+            this.device = device;
             this.difficulty = difficulty;
 
             this.screen = screen;
 
-            renderTarget = new RenderTarget2D(this.devive, devive.Viewport.Width, devive.Viewport.Height);
+            renderTarget = new RenderTarget2D(this.device, device.Viewport.Width, device.Viewport.Height);
 
-            gameBoard = new GameBoard(this.devive, boardWidth, boardHeight);
+            gameBoard = new GameBoard(this.device, boardWidth, boardHeight);
         }
 
         #endregion
@@ -644,7 +644,7 @@ namespace Zap.GamePlay
             gameBoard.LoadContent(content);
 
             //Set the game board position in the center of the renderTarget
-            gameBoardPos = new Vector2((devive.Viewport.Width / 2) - (gameBoard.RenderTarget.Width / 2), (devive.Viewport.Height / 2) - (gameBoard.RenderTarget.Height / 2));
+            gameBoardPos = new Vector2((device.Viewport.Width / 2) - (gameBoard.RenderTarget.Width / 2), (device.Viewport.Height / 2) - (gameBoard.RenderTarget.Height / 2));
 
             playerY = gameBoard.ArraySizeY - 1;
             playerX = gameBoard.ArraySizeX / 2;
@@ -723,7 +723,7 @@ namespace Zap.GamePlay
             tempRect.X = 640 - (tempRect.Width / 2);
             tempRect.Y = 360 - (tempRect.Height / 2);
 
-            bounsTextBox = new Textbox(boxTexture, "LEVEL UP\nBonus: 100 ", tempRect, Color.Yellow, gameFont);
+            bonusTextBox = new Textbox(boxTexture, "LEVEL UP\nBonus: 100 ", tempRect, Color.Yellow, gameFont);
 
             #endregion
 
@@ -1118,7 +1118,7 @@ namespace Zap.GamePlay
             // positive overkill worth ten times the excess. For example, nextLevel -12 gives an
             // overkill of 120.
             overKill = nextLevel * -1 * 10;
-            bounsTextBox.Text = "Level up\nLevel Bonus: " + (level * 100) + "\nOverkill Bonus: " + overKill;
+            bonusTextBox.Text = "Level up\nLevel Bonus: " + (level * 100) + "\nOverkill Bonus: " + overKill;
             paused = true;
         }
 
@@ -1158,7 +1158,7 @@ namespace Zap.GamePlay
 
             // Level target is twice level*100 above the score at the start of the level, so level
             // 3 needs 600 more points. This matches the nextLevel value set in NewGame.
-            if (score >= staringScore + (level * 100 * 2))
+            if (score >= startingScore + (level * 100 * 2))
             {
                 LevelFinished();
             }
@@ -1373,7 +1373,7 @@ namespace Zap.GamePlay
                 overKill = 0;
             }
 
-            staringScore = score;
+            startingScore = score;
             level++;
 
             UpdatePlayerStats();
@@ -1790,8 +1790,8 @@ namespace Zap.GamePlay
         public virtual void Draw(GameTime gameTime, SpriteBatch spriteBatch)
         {
             //Start rendering the render target to draw the game board
-            devive.SetRenderTarget(renderTarget);
-            devive.Clear(ClearOptions.Target, Color.Coral, 0f, 0);
+            device.SetRenderTarget(renderTarget);
+            device.Clear(ClearOptions.Target, Color.Coral, 0f, 0);
 
             spriteBatch.Begin(SpriteSortMode.Immediate, BlendState.AlphaBlend);
 
@@ -1878,7 +1878,7 @@ namespace Zap.GamePlay
             table.Draw(gameTime, spriteBatch);
 
             if (LevelUpTimer > 0)
-                bounsTextBox.Draw(gameTime, spriteBatch);
+                bonusTextBox.Draw(gameTime, spriteBatch);
 
             if (gameOver)
                 gameOverTextBox.Draw(gameTime, spriteBatch);
@@ -1910,7 +1910,7 @@ namespace Zap.GamePlay
             spriteBatch.End();
 
             //Set the render target back
-            devive.SetRenderTarget(null);
+            device.SetRenderTarget(null);
         }
 
         /// <summary>

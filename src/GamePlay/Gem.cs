@@ -11,7 +11,7 @@ namespace Zap.GamePlay
         /// One shared generator gives each gem a different blink start.
         /// </summary>
         static Random rand = new Random();
-        static Color aplhaColour = Color.White;
+        static Color alphaColour = Color.White;
 
         /// <summary>
         /// Pulse and shake state are shared by all gems and advanced once per UpdateStatic call.
@@ -167,7 +167,7 @@ namespace Zap.GamePlay
             if (alphaValue >= 255 || alphaValue <= 0)
                 fadeIncrement *= -1;
 
-            aplhaColour = new Color(255, 255, 255, alphaValue);
+            alphaColour = new Color(255, 255, 255, alphaValue);
         }
 
         public void Update(GameTime gameTime)
@@ -209,7 +209,7 @@ namespace Zap.GamePlay
             if (glowTexture != null)
             {
                 // use the alpha shader color
-                D.A = aplhaColour.A;
+                D.A = alphaColour.A;
                 spriteBatch.Draw(glowTexture, p, colour);
             }
 

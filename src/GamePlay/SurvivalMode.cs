@@ -13,7 +13,7 @@ namespace Zap.GamePlay
     /// </summary>
     class SurvivalMode : GameMode
     {
-        public SurvivalMode(GraphicsDevice devive, Difficulty difficulty, GameScreen screen) : base(devive, difficulty, screen) 
+        public SurvivalMode(GraphicsDevice device, Difficulty difficulty, GameScreen screen) : base(device, difficulty, screen) 
         {
         }
 
@@ -58,7 +58,7 @@ namespace Zap.GamePlay
             // positive bonus (-3 gives 30). Zero or positive gives zero or less, which LevelUp
             // does not add.
             overKill = nextLevel * -1 * 10;
-            bounsTextBox.Text = "Level up" + "\n" + "Level Bonus: " + (level * 100).ToString() + "\n" + "Overkill Bonus: " + overKill.ToString();
+            bonusTextBox.Text = "Level up" + "\n" + "Level Bonus: " + (level * 100).ToString() + "\n" + "Overkill Bonus: " + overKill.ToString();
             // Play stays paused until LevelUp resets the board.
             paused = true;
         }
@@ -79,7 +79,7 @@ namespace Zap.GamePlay
             }
 
             // Recorded after both bonuses are added.
-            staringScore = score;
+            startingScore = score;
 
             level++;
 

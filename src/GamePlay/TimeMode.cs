@@ -21,15 +21,15 @@ namespace Zap.GamePlay
         /// <summary>
         /// These defaults hold only until ModeSetUp replaces them for the chosen difficulty.
         /// </summary>
-        protected float staringTime = 30000;
+        protected float startingTime = 30000;
         protected float maxTime = 15000;
         protected float panicInterval = 1000;
 
-        public TimeMode(GraphicsDevice devive, Difficulty difficulty, GameScreen screen)
-            : base(devive, difficulty, screen)
+        public TimeMode(GraphicsDevice device, Difficulty difficulty, GameScreen screen)
+            : base(device, difficulty, screen)
         {
             showTime = true;
-            timeLeft = staringTime;
+            timeLeft = startingTime;
         }
 
         protected override void ModeSetUp()
@@ -40,19 +40,19 @@ namespace Zap.GamePlay
                     publicFileName = Global.fileName_leaderboard_three_beginner;
                     savePrivateFileName = Global.fileName_stats_three_beginner;
                     maxTime = 17000;
-                    staringTime = 60000;
+                    startingTime = 60000;
                     break;
                 case Difficulty.Intermediate:
                     publicFileName = Global.fileName_leaderboard_three_intermediate;
                     savePrivateFileName = Global.fileName_stats_three_intermediate;
                     maxTime = 17000;
-                    staringTime = 60000;
+                    startingTime = 60000;
                     break;
                 case Difficulty.Expert:
                     publicFileName = Global.fileName_leaderboard_three_expert;
                     savePrivateFileName = Global.fileName_stats_three_expert;
                     maxTime = 17000;
-                    staringTime = 60000;
+                    startingTime = 60000;
                     break;
             }
 
@@ -62,7 +62,7 @@ namespace Zap.GamePlay
 
             // The countdown is reset after the difficulty values are chosen, so the 60000 starting
             // time takes effect instead of the constructor's 30000.
-            timeLeft = staringTime;
+            timeLeft = startingTime;
         }
 
         public override void Update(GameTime gameTime)
@@ -159,9 +159,9 @@ namespace Zap.GamePlay
             {
                 score += timeBonus;
             }
-            // staringScore marks the start of the new level; the next level ends at staringScore +
+            // startingScore marks the start of the new level; the next level ends at startingScore +
             // level * 200.
-            staringScore = score;
+            startingScore = score;
             level++;
             UpdatePlayerStats();
             totalSelected = 0;
@@ -193,7 +193,7 @@ namespace Zap.GamePlay
             // Each level takes level * (diff / maxLevel) off the countdown, with a floor of
             // maxTime. With 60000 and 17000 the gap is 43000; if maxLevel were 10, level 3 would
             // lose 12900 ms.
-            float diff = staringTime - maxTime;
+            float diff = startingTime - maxTime;
             timeLeft -= level * (diff / maxLevel);
             if (timeLeft < maxTime)
                 timeLeft = maxTime;
@@ -211,14 +211,14 @@ namespace Zap.GamePlay
             // is reset.
             timeBonus = ((int)timeLeft / 1000) * 10;
 
-            bounsTextBox.Text = "Level up" + "\n" +
+            bonusTextBox.Text = "Level up" + "\n" +
                                 "Level Bonus: " + ((level * 100).ToString()) + "\n" +
                                 "Overkill Bonus: " + (overKill.ToString()) + "\n" +
                                 "Time Bonus: " + (timeBonus.ToString("0"));
 
             // timeLeft goes back to the starting time here, and LevelUp then subtracts the
             // per-level cut from it.
-            timeLeft = staringTime;
+            timeLeft = startingTime;
         }
 
         protected override void RemoveSelectedGems()
@@ -249,7 +249,7 @@ namespace Zap.GamePlay
 
             // When the level target is reached, the time-based trophy is checked before
             // LevelFinished resets the clock.
-            if (score >= staringScore + (level * 100 * 2))
+            if (score >= startingScore + (level * 100 * 2))
             {
                 if (timeLeft <= 1000)
                     AddAwardment(14);

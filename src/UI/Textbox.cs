@@ -35,7 +35,7 @@ namespace Zap.UI
         /// True means TextColour is drawn. After six swaps the state is back to true, so a default
         /// run ends on the normal colour.
         /// </summary>
-        protected bool flashSate = true;
+        protected bool flashState = true;
         #endregion
 
         #region Properties
@@ -212,13 +212,13 @@ namespace Zap.UI
                             // swap whose total first reaches FlashTime.
                             flashTimeElapsed += flashTimeCounter;
                             flashTimeCounter = 0.00f;
-                            if (flashSate)
-                                flashSate = false;
+                            if (flashState)
+                                flashState = false;
                             else
-                                flashSate = true;
+                                flashState = true;
                         }
 
-                        if (flashSate)
+                        if (flashState)
                             spriteBatch.DrawString(font, line, new Vector2(x1, y1), textColour);
                         else
                             spriteBatch.DrawString(font, line, new Vector2(x1, y1), flashColour);
@@ -297,13 +297,13 @@ namespace Zap.UI
                         {
                             flashTimeElapsed += flashTimeCounter;
                             flashTimeCounter = 0.00f;
-                            if (flashSate)
-                                flashSate = false;
+                            if (flashState)
+                                flashState = false;
                             else
-                                flashSate = true;
+                                flashState = true;
                         }
 
-                        if (flashSate)
+                        if (flashState)
                             spriteBatch.DrawString(font, line, new Vector2(x1, y1), textColour);
                         else
                             spriteBatch.DrawString(font, line, new Vector2(x1, y1), flashColour);

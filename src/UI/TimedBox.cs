@@ -9,7 +9,7 @@ namespace Zap.UI
     /// </summary>
     class TimedBox : Textbox
     {
-        private float time, elpasedTime;
+        private float time, elapsedTime;
         private bool _remove;
 
         public bool Remove
@@ -28,8 +28,8 @@ namespace Zap.UI
 
             // Time advances only while the box is drawn. Only the milliseconds part (0-999) of
             // each frame's elapsed time is counted.
-            elpasedTime += gameTime.ElapsedGameTime.Milliseconds;
-            if (elpasedTime >= time)
+            elapsedTime += gameTime.ElapsedGameTime.Milliseconds;
+            if (elapsedTime >= time)
                 _remove = true;
         }
     }
