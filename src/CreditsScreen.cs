@@ -14,7 +14,7 @@ namespace Zap
     /// </summary>
     internal class CreditsScreen : GameScreen
     {
-        protected List<Zap.UI.Textbox> awardedList = new List<UI.Textbox>();
+        protected List<Zap.UI.Textbox> creditsList = new List<UI.Textbox>();
         private string message;
         private Texture2D gradientTexture;
 
@@ -36,7 +36,7 @@ namespace Zap
             gradientTexture = content.Load<Texture2D>("gradient");
 
             SpriteFont font = ScreenManager.Font;
-            SpriteFont font2 = content.Load<SpriteFont>("gamefont");
+            SpriteFont gameFont = content.Load<SpriteFont>("gamefont");
             Viewport view = ScreenManager.GraphicsDevice.Viewport;
             // Starts one row above the first line and then steps down 69 pixels, so the first
             // heading sits at Y = 72 + 69 = 141.
@@ -47,39 +47,39 @@ namespace Zap
             // advances by the screen font's LineSpacing, so a taller gamefont would overlap the
             // next row.
             Zap.UI.Textbox textbox = new UI.Textbox(null, "Code and Design", new Rectangle((int)pos.X, (int)pos.Y, 1024, font.LineSpacing / 2), Color.Yellow, font);
-            awardedList.Add(textbox);
+            creditsList.Add(textbox);
             pos.Y += font.LineSpacing;
 
-            textbox = new UI.Textbox(null, "Sam Porter - samporter.example", new Rectangle((int)pos.X, (int)pos.Y, 1024, font.LineSpacing / 2), Color.White, font2);
-            awardedList.Add(textbox);
+            textbox = new UI.Textbox(null, "Sam Porter - samporter.example", new Rectangle((int)pos.X, (int)pos.Y, 1024, font.LineSpacing / 2), Color.White, gameFont);
+            creditsList.Add(textbox);
             pos.Y += font.LineSpacing;
 
             textbox = new UI.Textbox(null, "Music", new Rectangle((int)pos.X, (int)pos.Y, 1024, font.LineSpacing / 2), Color.Yellow, font);
-            awardedList.Add(textbox);
+            creditsList.Add(textbox);
             pos.Y += font.LineSpacing;
 
-            textbox = new UI.Textbox(null, "Kevin MacLeod - incompetech.com", new Rectangle((int)pos.X, (int)pos.Y, 1024, font.LineSpacing / 2), Color.White, font2);
-            awardedList.Add(textbox);
+            textbox = new UI.Textbox(null, "Kevin MacLeod - incompetech.com", new Rectangle((int)pos.X, (int)pos.Y, 1024, font.LineSpacing / 2), Color.White, gameFont);
+            creditsList.Add(textbox);
             pos.Y += font.LineSpacing;
 
             textbox = new UI.Textbox(null, "Cheers", new Rectangle((int)pos.X, (int)pos.Y, 1024, font.LineSpacing / 2), Color.Yellow, font);
-            awardedList.Add(textbox);
+            creditsList.Add(textbox);
             pos.Y += font.LineSpacing;
 
-            textbox = new UI.Textbox(null, "Chris Miller", new Rectangle((int)pos.X, (int)pos.Y, 1024, font.LineSpacing / 2), Color.White, font2);
-            awardedList.Add(textbox);
+            textbox = new UI.Textbox(null, "Chris Miller", new Rectangle((int)pos.X, (int)pos.Y, 1024, font.LineSpacing / 2), Color.White, gameFont);
+            creditsList.Add(textbox);
             pos.Y += font.LineSpacing;
 
-            textbox = new UI.Textbox(null, "Pat Jordan", new Rectangle((int)pos.X, (int)pos.Y, 1024, font.LineSpacing / 2), Color.White, font2);
-            awardedList.Add(textbox);
+            textbox = new UI.Textbox(null, "Pat Jordan", new Rectangle((int)pos.X, (int)pos.Y, 1024, font.LineSpacing / 2), Color.White, gameFont);
+            creditsList.Add(textbox);
             pos.Y += font.LineSpacing;
 
             textbox = new UI.Textbox(null, "Others", new Rectangle((int)pos.X, (int)pos.Y, 1024, font.LineSpacing / 2), Color.Yellow, font);
-            awardedList.Add(textbox);
+            creditsList.Add(textbox);
             pos.Y += font.LineSpacing;
 
-            textbox = new UI.Textbox(null, "Munro Font - www.tenbytwenty.com", new Rectangle((int)pos.X, (int)pos.Y, 1024, font.LineSpacing / 2), Color.White, font2);
-            awardedList.Add(textbox);
+            textbox = new UI.Textbox(null, "Munro Font - www.tenbytwenty.com", new Rectangle((int)pos.X, (int)pos.Y, 1024, font.LineSpacing / 2), Color.White, gameFont);
+            creditsList.Add(textbox);
         }
 
         public override void HandleInput(InputState input)
@@ -134,7 +134,7 @@ namespace Zap
             spriteBatch.DrawString(font, "Press B to exit", pos, greyed);
 
             Color newCol;
-            foreach (Zap.UI.Textbox textbox in awardedList)
+            foreach (Zap.UI.Textbox textbox in creditsList)
             {
                 // Each textbox colour is scaled by TransitionAlpha only for this draw and then
                 // restored; without the restore the colour would shrink toward transparent a

@@ -11,13 +11,13 @@ namespace Zap
         //private members
         string textureName = "How_To_Play_1";
         string message;
-        Texture2D gradientTexture;
+        Texture2D pageTexture;
         string nextTextureName = "How_To_Play_2";
         /// <summary>
         /// Static page counter shared by every instance, so it survives each page being replaced by
         /// the next. It must be 1 when the guide first opens, and only cancelling resets it.
         /// </summary>
-        static int screen = 1;
+        static int page = 1;
         
 
         public event EventHandler<PlayerIndexEventArgs> Cancelled;
@@ -47,8 +47,7 @@ namespace Zap
         {
             ContentManager content = ScreenManager.Game.Content;
 
-            // The field named gradientTexture holds this page's picture, not a gradient.
-            gradientTexture = content.Load<Texture2D>(textureName);
+            pageTexture = content.Load<Texture2D>(textureName);
         }
 
 
@@ -71,31 +70,31 @@ namespace Zap
                 // Counter n builds page n+1 and gives it the texture of page n+2. For example, on
                 // page 1 select shows How_To_Play_2 and queues How_To_Play_3. A counter of 8 or
                 // more builds a page with no next texture, which ends the chain.
-                if (HowToPlayScreen.screen == 1)
+                if (HowToPlayScreen.page == 1)
                 {
                     howToPlayScreen = new HowToPlayScreen(nextTextureName, "How_To_Play_3");
                 }
-                else if (HowToPlayScreen.screen == 2)
+                else if (HowToPlayScreen.page == 2)
                 {
                     howToPlayScreen = new HowToPlayScreen(nextTextureName, "How_To_Play_4");
                 }
-                else if (HowToPlayScreen.screen == 3)
+                else if (HowToPlayScreen.page == 3)
                 {
                     howToPlayScreen = new HowToPlayScreen(nextTextureName, "How_To_Play_5");
                 }
-                else if (HowToPlayScreen.screen == 4)
+                else if (HowToPlayScreen.page == 4)
                 {
                     howToPlayScreen = new HowToPlayScreen(nextTextureName, "How_To_Play_6");
                 }
-                else if (HowToPlayScreen.screen == 5)
+                else if (HowToPlayScreen.page == 5)
                 {
                     howToPlayScreen = new HowToPlayScreen(nextTextureName, "How_To_Play_7");
                 }
-                else if (HowToPlayScreen.screen == 6)
+                else if (HowToPlayScreen.page == 6)
                 {
                     howToPlayScreen = new HowToPlayScreen(nextTextureName, "How_To_Play_8");
                 }
-                else if (HowToPlayScreen.screen == 7)
+                else if (HowToPlayScreen.page == 7)
                 {
                     howToPlayScreen = new HowToPlayScreen(nextTextureName, "How_To_Play_9");
                 }
@@ -110,7 +109,7 @@ namespace Zap
 
                 // Advanced only after the new page is built, so the counter always names the page
                 // now on screen.
-                HowToPlayScreen.screen++;
+                HowToPlayScreen.page++;
 
                 ExitScreen();
             }
@@ -120,7 +119,7 @@ namespace Zap
                 
 
                 // Reset so the next time the guide opens, the chain starts again from page 1.
-                HowToPlayScreen.screen = 1;
+                HowToPlayScreen.page = 1;
 
                 if (Cancelled != null)
                     Cancelled(this, new PlayerIndexEventArgs(playerIndex));
@@ -161,7 +160,7 @@ namespace Zap
             spriteBatch.Begin();
 
             // Draw the background rectangle.
-            spriteBatch.Draw(gradientTexture, messageBoxRect, color);
+            spriteBatch.Draw(pageTexture, messageBoxRect, color);
 
             // Draw the message box text.
             spriteBatch.DrawString(font, message, textPosition, color);

@@ -111,9 +111,9 @@ namespace Zap
             // Modify the alpha to fade text out during transitions.
             colour *= screen.TransitionAlpha;
 
-            ScreenManager S = screen.ScreenManager;
-            SpriteBatch spriteBatch = S.SpriteBatch;
-            SpriteFont font = S.Font;
+            ScreenManager screenManager = screen.ScreenManager;
+            SpriteBatch spriteBatch = screenManager.SpriteBatch;
+            SpriteFont font = screenManager.Font;
 
             // Measure the text width so we can draw the images
             float width = font.MeasureString(text).X;

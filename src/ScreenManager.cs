@@ -156,7 +156,7 @@ namespace Zap
 
             // True means input is already claimed. It starts true when the window is inactive, so
             // no screen handles input that frame.
-            bool isGameActive = !Game.IsActive;
+            bool otherScreenHasFocus = !Game.IsActive;
 
             bool coveredByOtherScreen = false;
 
@@ -169,7 +169,7 @@ namespace Zap
                 screensToUpdate.RemoveAt(screensToUpdate.Count - 1);
 
                 // Update the screen.
-                screen.Update(gameTime, isGameActive, coveredByOtherScreen);
+                screen.Update(gameTime, otherScreenHasFocus, coveredByOtherScreen);
 
                 // Only the topmost active or transitioning screen gets input. Popups leave the
                 // screens beneath them uncovered.
@@ -177,11 +177,11 @@ namespace Zap
                 {
                     // If this is the first active screen we came across,
                     // give it a chance to handle input.
-                    if (!isGameActive)
+                    if (!otherScreenHasFocus)
                     {
                         screen.HandleInput(input);
 
-                        isGameActive = true;
+                        otherScreenHasFocus = true;
                     }
 
                     // If this is an active non-popup, inform any subsequent

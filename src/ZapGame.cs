@@ -48,13 +48,13 @@ namespace Zap
             Rectangle awardmentRect = new Rectangle(128, 584, 336, 64);
             // The time argument is counted down in milliseconds, so 3000f shows each award banner
             // for about three seconds.
-            AwardmentComponent aComponent = new AwardmentComponent(this, awardmentRect, 3000f);
+            AwardmentComponent awardmentComponent = new AwardmentComponent(this, awardmentRect, 3000f);
             // Called whenever the awardment queue changes.
-            aComponent.SaveEvent += new EventHandler(Awardment.Awards.SaveAwardments);
+            awardmentComponent.SaveEvent += new EventHandler(Awardment.Awards.SaveAwardments);
             // Components with the same UpdateOrder update in the order they are added, so the
             // screen manager runs before the awardment component.
             Components.Add(screenManager);
-            Components.Add(aComponent);
+            Components.Add(awardmentComponent);
 
             // Add the Background screen
             screenManager.AddScreen(new BackgroundScreen(), null);

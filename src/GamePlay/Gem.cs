@@ -202,14 +202,14 @@ namespace Zap.GamePlay
                 p.Y += shakeValue * -1;
             }
 
-            Color D = colour;
+            Color drawColour = colour;
 
             // With a glow texture, the glow uses the plain colour while the gem is drawn with the
             // pulsing alpha.
             if (glowTexture != null)
             {
                 // use the alpha shader color
-                D.A = alphaColour.A;
+                drawColour.A = alphaColour.A;
                 spriteBatch.Draw(glowTexture, p, colour);
             }
 
@@ -217,21 +217,21 @@ namespace Zap.GamePlay
             if (shake)
             {
                 if (shockTexture != null)
-                    spriteBatch.Draw(shockTexture, p, D);
+                    spriteBatch.Draw(shockTexture, p, drawColour);
                 else
-                    spriteBatch.Draw(texture, p, D);
+                    spriteBatch.Draw(texture, p, drawColour);
             }
             else
             {
                 if (blink)
                 {
                     if (blinkTexture != null)
-                        spriteBatch.Draw(blinkTexture, p, D);
+                        spriteBatch.Draw(blinkTexture, p, drawColour);
                     else
-                        spriteBatch.Draw(texture, p, D);
+                        spriteBatch.Draw(texture, p, drawColour);
                 }
                 else
-                    spriteBatch.Draw(texture, p, D);
+                    spriteBatch.Draw(texture, p, drawColour);
             }
         }
         #endregion
