@@ -73,7 +73,6 @@ namespace Zap
 
 
 
-            Viewport viewport = ScreenManager.GraphicsDevice.Viewport;
 
             Vector2 offset = new Vector2(192, 72);
 

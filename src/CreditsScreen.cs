@@ -37,7 +37,6 @@ namespace Zap
 
             SpriteFont font = ScreenManager.Font;
             SpriteFont gameFont = content.Load<SpriteFont>("gamefont");
-            Viewport view = ScreenManager.GraphicsDevice.Viewport;
             // Starts one row above the first line and then steps down 69 pixels, so the first
             // heading sits at Y = 72 + 69 = 141.
             Vector2 pos = new Vector2(128f, 128f - 56f );
@@ -113,8 +112,8 @@ namespace Zap
             Rectangle rect = new Rectangle(0, 0, 1024, 576);
             rect.X = view.Width / 2 - rect.Width / 2;
             rect.Y = view.Height / 2 - rect.Height / 2;
-            // 47 / 8 is integer division, so the title sits 5 pixels below the panel top.
-            Vector2 pos = new Vector2(rect.X, rect.Y + 47 / 8);
+            // The title sits 5 pixels below the panel top.
+            Vector2 pos = new Vector2(rect.X, rect.Y + 5);
             pos.X += (rect.Width / 2 - size.X / 2);
             Color greyed = Color.White * TransitionAlpha;
 

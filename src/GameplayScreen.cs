@@ -161,7 +161,7 @@ namespace Zap
             spriteBatch.Begin();
             
             // The render target is drawn as a texture at the origin, unscaled.
-            spriteBatch.Draw((Texture2D)gameMode.RenderTarget, new Vector2(0, 0), Color.White);
+            spriteBatch.Draw(gameMode.RenderTarget, new Vector2(0, 0), Color.White);
             spriteBatch.End();
 
             // If the game is transitioning between screens, now might be a good

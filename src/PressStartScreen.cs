@@ -152,9 +152,6 @@ namespace Zap
         }
         public override void Draw(GameTime gameTime)
         {
-            Viewport viewport = ScreenManager.GraphicsDevice.Viewport;
-            Rectangle titleSafeArea = viewport.TitleSafeArea;
-
             double time = gameTime.TotalGameTime.TotalSeconds;
             // Sin + 1 runs from 0 to 2, so the scale runs from 1.0 to 1.1 with a period of about
             // 1.05 seconds.

@@ -131,7 +131,6 @@ namespace Zap.GamePlay
                         boardArray[posX, posY] = new Gem(posX, posY, Color.Blue, blueGem, GemType.Blue);
                         boardArray[posX, posY].ShockTexture = blueShockGem;
                         boardArray[posX, posY].BlinkTexture = blueBlinkGem;
-                        boardArray[posX, posY].BlinkTexture = blueBlinkGem;
                         break;
                     case GemType.Yellow:
                         boardArray[posX, posY] = new Gem(posX, posY, Color.Yellow, yellowGem, GemType.Yellow);

@@ -800,7 +800,7 @@ namespace Zap.GamePlay
             // Drop time falls linearly from startingDrop to maxDrop as the level rises, and is
             // capped at maxLevel. With 5000 and 750 over 15 levels, each level takes off about 283
             // ms, so level 1 gives about 4717 ms and level 15 gives 750 ms.
-            dropTime -= tempLevel * (temp / ((float)maxLevel));
+            dropTime -= tempLevel * (temp / maxLevel);
 
             // The clamp only matters if level is zero or negative, which would otherwise push the
             // drop time above the starting value.
@@ -811,7 +811,6 @@ namespace Zap.GamePlay
             // starts with 7 filled rows.
             int startHeight = level;
 
-            startHeight = level;
             if (startHeight > 7)
                 startHeight = 7;
             else if (startHeight < 1)

@@ -147,7 +147,7 @@ namespace Zap.GamePlay
             this.type = type;
             position = new Vector2(arrayX * texture.Width, arrayY * texture.Height);
             // Random delay of 0 to 29999 ms before the first blink.
-            blinkTimer = (float)rand.Next(30000);
+            blinkTimer = rand.Next(30000);
         }
         #endregion
 

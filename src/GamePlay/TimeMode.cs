@@ -91,7 +91,7 @@ namespace Zap.GamePlay
                 if (!freeze)
                 {
                     // The countdown loses whole milliseconds from each frame's elapsed time.
-                    timeLeft -= (int)gameTime.ElapsedGameTime.Milliseconds;
+                    timeLeft -= gameTime.ElapsedGameTime.Milliseconds;
                     // Whole seconds, rounded; under half a second reads 0.
                     timeTextBox.Text = "Time\n" + (timeLeft / 1000).ToString("0");
 
@@ -260,8 +260,7 @@ namespace Zap.GamePlay
             // clearing move the time goes on top of the reset countdown.
             if (totalSelected >= 5)
             {
-                int timeAdded = 0;
-                timeAdded = totalSelected * 500;
+                int timeAdded = totalSelected * 500;
                 timeLeft += timeAdded;
                 pointsAddedTextBoxes.Add(new UI.TimedBox(null, "+" + (timeAdded / 1000).ToString("#"), new Rectangle((int)playerPos.X, (int)playerPos.Y - 32, 32, 64), Color.Green, gameFont, 1000f));
                 timeTextBox.Text = "Time\n" + (timeLeft / 1000).ToString("#");

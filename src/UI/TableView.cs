@@ -125,8 +125,6 @@ namespace Zap.UI
             // Draw the textbox - this is the background for the dialog box
             if (background != null)
                 spriteBatch.Draw(background, rect, Color.White);
-            
-            float width = font.MeasureString(text).X, height = font.MeasureString(text).Y;
 
             titleBox.Draw(gameTime, spriteBatch);
 

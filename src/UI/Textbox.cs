@@ -169,13 +169,6 @@ namespace Zap.UI
             vTextPos.X += rect.X;
             vTextPos.Y += rect.Y;
 
-            // Create a rectangle around the text
-            Rectangle rTextRectangle = new Rectangle(
-                (int)vTextPos.X -32,
-                (int)vTextPos.Y - 16,
-                (int)vTextSize.X + 64,
-                (int)vTextSize.Y + 32);
-
             // Draw the textbox - this is the background for the dialog box
             if (background != null)
                 spriteBatch.Draw(background, rect, Color.White);
@@ -257,13 +250,6 @@ namespace Zap.UI
             // of the text rectangle
             vTextPos.X += rect.X;
             vTextPos.Y += rect.Y;
-
-            // Create a rectangle around the text
-            Rectangle rTextRectangle = new Rectangle(
-                (int)vTextPos.X - 32,
-                (int)vTextPos.Y - 16,
-                (int)vTextSize.X + 64,
-                (int)vTextSize.Y + 32);
 
             // Draw the textbox - this is the background for the dialog box
             if (background != null)
