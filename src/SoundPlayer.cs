@@ -17,7 +17,7 @@ namespace Zap
         public static SoundEffect fallSFX;
         public static SoundEffect clearSFX;
         public static SoundEffect levelUpSFX;
-        public static SoundEffect gameOverUpSFX;
+        public static SoundEffect gameOverSFX;
         public static SoundEffect zapSFX;
         public static SoundEffect countSFX;
         public static SoundEffect goSFX;
@@ -44,7 +44,7 @@ namespace Zap
             levelUpSFX = content.Load<SoundEffect>("Sounds//Whoosh0");
             zapSFX = content.Load<SoundEffect>("Sounds//UI_Misc07");
             // Game over reuses the same asset as the fall sound.
-            gameOverUpSFX = content.Load<SoundEffect>("Sounds//UI_Misc02");
+            gameOverSFX = content.Load<SoundEffect>("Sounds//UI_Misc02");
             countSFX = content.Load<SoundEffect>("Sounds//UIerror4");
             goSFX = content.Load<SoundEffect>("Sounds//UI_Misc22");
             tickingSFX = content.Load<SoundEffect>("Sounds//ticking");
@@ -173,7 +173,7 @@ namespace Zap
         {
             if (sfxOn)
             {
-                gameOverUpSFX.Play();
+                gameOverSFX.Play();
             }
         }
 
